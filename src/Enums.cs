@@ -1,7 +1,7 @@
 public enum MenuStyle   { ObjStyle, ColorStyle, BodyStyle }
 public enum MenuMode    { Mode1, Mode2 }
 public enum DoorType    { Center, Left, Right, Manual }
-public enum PreviewMode { Review, Selected }
+public enum PreviewMode { Editor, Selected }
 /// <summary>
 /// Order also sets the default: unmatched types fall back to Door in CheckObjType.
 /// </summary>
