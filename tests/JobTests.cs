@@ -57,11 +57,10 @@ public class JobTests {
 
     [Fact]
     public void J6_ItemsSwapTheDoorAndRecolourAPart() {
-        string screen = Session.Run("click Next", "click Select", "click Doors", "click Door Styles", "click Sliding",
-                                    "click Light Roofs", "click Roof Colors", "click Gold");
-        Assert.Contains("Door2(Clone) material=Steel", Session.Block(screen, "DoorSlot", 1));
+        string screen = Session.Run("click Next", "click Select", "click Doors", "click Door Styles", "click Sliding");
+        Assert.Contains("Door2(Clone) material=Steel pos=(0, 5.5, -0.77) rot=(270, 90, 0)", Session.Block(screen, "DoorSlot", 1));
         Assert.DoesNotContain("Door1(Clone)", screen);
-        Assert.Contains("Roof(Clone) material=Gold", screen);
+        Assert.Contains("Roof(Clone) material=Gold", Session.Run("click Light Roofs", "click Roof Colors", "click Gold"));
         Assert.Equal("Door2(Clone)", GameManager.Instance.CurrentShape.Shape_Container.Shape_Container.Door.name);
     }
 
