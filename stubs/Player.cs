@@ -66,7 +66,7 @@ namespace UnityEngine {
         /// </summary>
         public static void Frame(float deltaTime) {
             time += deltaTime;
-            foreach (Component c in StartNew()) {
+            foreach (Component c in StartNew().Where(c => !c.destroyed && c.gameObject.activeInHierarchy)) {
                 Send(c, "Update");
             }
             foreach (Routine routine in routines.ToList()) {

@@ -7,7 +7,7 @@ using Xunit;
 
 /// <summary>
 /// Starts the database replacement on a free loopback port with a copy of the shipped data, and
-/// points the REST client at it.
+/// points the REST client at it; one for each test.
 /// </summary>
 public class Database : IDisposable {
     public readonly string Folder = Path.Combine(Path.GetTempPath(), "configurator-db-" + Guid.NewGuid().ToString("N"));
@@ -43,14 +43,11 @@ public class Database : IDisposable {
 /// <summary>
 /// J2, J3 and J8 against the database replacement, and the branches of the quote request.
 /// </summary>
-public class DatabaseTests : IClassFixture<Database> {
-    private readonly Database db;
+public class DatabaseTests : IDisposable {
+    private readonly Database db = new Database();
 
-    public DatabaseTests(Database db) {
-        this.db = db;
-        foreach (string file in db.Requests().Length > 0 ? Directory.GetFiles(Path.Combine(db.Folder, "Requestes")) : new string[0]) {
-            File.Delete(file);
-        }
+    public void Dispose() {
+        db.Dispose();
     }
 
     /// <summary>
