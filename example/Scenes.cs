@@ -40,8 +40,8 @@ public static class Scenes {
     }
 
     private static void BuildAssets() {
-        parts = new[] { Part("Door1", DoorType.Center), Part("Door2", DoorType.Left), Part("Panel1", null),
-                        Part("Panel2", null), Part("Wall", null), Part("Roof", null) };
+        parts = new[] { Part("Door1", "Steel", DoorType.Center), Part("Door2", "Steel", DoorType.Left), Part("Panel1", "Steel", null),
+                        Part("Panel2", "Steel", null), Part("Wall", "Marble", null), Part("Roof", "White", null) };
         shapes = new[] { Shape("Shape1", ("Marble", 200), ("Wood", 180)), Shape("Shape2", ("Granite", 220), ("Oak", 190)) };
 
         mainMenuButton = UiButton("MainMenuButton", "", null, null);
@@ -91,10 +91,10 @@ public static class Scenes {
         }
     }
 
-    private static GameObject Part(string name, DoorType? doorType) {
+    private static GameObject Part(string name, string material, DoorType? doorType) {
         GameObject part = new GameObject(name);
         MeshRenderer meshRenderer = part.AddComponent<MeshRenderer>();
-        meshRenderer.material = Asset<Material>(name == "Wall" ? "Marble" : name == "Roof" ? "White" : "Steel");
+        meshRenderer.material = Asset<Material>(material);
         part.AddComponent<ComponentHolder>().Renderers = new[] { meshRenderer };
         if (doorType != null) {
             part.AddComponent<DoorAnimation>().DoorType = doorType.Value;
