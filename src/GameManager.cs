@@ -91,7 +91,7 @@ public class GameManager : MonoBehaviour {
                 }
 
                 Debug.Log("Shape Done");
-            });
+            }).Catch(error => Debug.Log(error.Message));
 
 
             // Runs without waiting for the request, so the UI may be built with the old texture
@@ -126,15 +126,16 @@ public class GameManager : MonoBehaviour {
     public void GetShapeAccessoriesData() {
         if (Application.internetReachability == NetworkReachability.NotReachable) {
             Debug.Log("Dis");
+            // PreviewerManager fetches again on its next Start.
+            NeedToRefreshData = true;
         }
         else {
             for (int x = 0; x < ShapesProperties.MainMenuButtons.Count; x++) {
                 LoadData(ShapesProperties.MainMenuButtons[x].MenuName, x);
             }
 
-            // Set as soon as requests are sent, not when they finish, so PreviewerManager fetches
-            // again on its next Start.
-            NeedToRefreshData = true;
+            // Cleared as soon as requests are sent, not when they finish.
+            NeedToRefreshData = false;
         }
     }
 
@@ -164,6 +165,6 @@ public class GameManager : MonoBehaviour {
             }
 
             Debug.Log("Done");
-        });
+        }).Catch(error => Debug.Log(error.Message));
     }
 }

@@ -62,8 +62,9 @@ public class ShapeManger : MonoBehaviour {
 
             if (currentShapeMode != PreviewMode.Editor) {
                 for (int x = 0; x < BodyContTranforms.Count; x++) {
-                    // Moves each part 15 units back along its own forward axis in local space.
-                    iTween.MoveTo(BodyContTranforms[x].gameObject, iTween.Hash("position", BodyContTranforms[x].transform.forward * -15f, "time", .8f, "delay", 0f, "islocal", true));
+                    // Moves each part 15 units back from its start along its own forward axis in local
+                    // space.
+                    iTween.MoveTo(BodyContTranforms[x].gameObject, iTween.Hash("position", BodyContStartPostions[x] + BodyContTranforms[x].transform.localRotation * Vector3.forward * -15f, "time", .8f, "delay", 0f, "islocal", true));
                 }
 
                 CameraManager.Instance.SetUpCameraAnimation(true);
@@ -152,6 +153,6 @@ public class ShapeManger : MonoBehaviour {
         RestClient.Get<ShapeProperties>("https://configurator-db.example/Data/Shapes/Shape1.json").Then(result => {
             Shape_Container.Shape_Properties = result;
             Debug.Log(result);
-        });
+        }).Catch(error => Debug.Log(error.Message));
     }
 }

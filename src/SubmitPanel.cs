@@ -176,8 +176,8 @@ public class SubmitPanel : MonoBehaviour {
     }
 
     /// <summary>
-    /// Posts the contact details and configuration, then shows the success panel and resets. The
-    /// post result is not awaited, so success is shown before the request finishes.
+    /// Posts the contact details and configuration; once the post succeeds, shows the success panel
+    /// and resets, and if it fails, shows the connection error.
     /// </summary>
     public void SendButton() {
         // CheckInputs also sets IsPostReady, so it must run before the test below.
@@ -189,16 +189,18 @@ public class SubmitPanel : MonoBehaviour {
         datatosend.UserData.Email = AllInputs[2].text;
         datatosend.UserData.Website = AllInputs[3].text;
         datatosend.ShapeReviwer = GameManager.Instance.CurrentShape.Shape_Container.ShapeReviwer;
-        // Only a device with no network at all is caught here; a reachable network whose request
-        // fails still shows success.
+        // A device with no network at all is caught here; a request that fails shows the same error.
         if(Application.internetReachability == NetworkReachability.NotReachable)
         {
             Debug.Log("Dis");
             ErrorTxt.text = "Connection Error, Can't Send Your Request";
             return;
         }
-        RestClient.Post("https://elevator-requests.example/Requestes.json", datatosend);
-        StartCoroutine(ShowPaneel());
+        RestClient.Post("https://elevator-requests.example/Requestes.json", datatosend).Then(response => {
+            StartCoroutine(ShowPaneel());
+        }).Catch(error => {
+            ErrorTxt.text = "Connection Error, Can't Send Your Request";
+        });
     }
 
     /// <summary>

@@ -25,7 +25,7 @@ public class TransformHolder : MonoBehaviour {
         if (!selectedObj) { return; }
         selectedShape = gameObject.GetComponentInParent<ShapeManger>();
         selectedObjComponent = selectedObj.gameObject.GetComponent<ComponentHolder>();
-        // The type must be set before CheckObjType, which reads the component's material.
+        // Sets the starting object's type; CheckObjType then binds the component of the shape's part.
         selectedObjComponent.Comptype = objtype;
         CheckObjType();
     }
@@ -99,8 +99,8 @@ public class TransformHolder : MonoBehaviour {
                 break;
         }
 
-        // Reads the material from the component captured in Start, not from the object just
-        // assigned above.
+        // Binds the component of the object just assigned above and reads its material.
+        selectedObjComponent = selectedObj.GetComponent<ComponentHolder>();
         selectedMat = selectedObjComponent.GetMat();
     }
 
@@ -125,6 +125,7 @@ public class TransformHolder : MonoBehaviour {
     }
 
     public ItemReview GetMyComponentResualt() {
+        if (!selectedObj) { return new ItemReview(); }
         selectedObjComponent.Comptype = objtype;
         return selectedObjComponent.GetComponentData();
     }

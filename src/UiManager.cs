@@ -154,15 +154,15 @@ public class UiManager : MonoBehaviour {
 
     //Fill Semi Menu
     public void Fill_SemiMenuItems(int CatIndex, MenuMode ButtonMode) {
-        if(CurrentMenuIndex != CatIndex) {
+        if(CurrentMenuIndex != CatIndex || !IsSemiPanelOpened) {
             // Switches the shape to the mode this menu needs before showing its options.
             if (!CurrentShape.IsShapeInMode(ButtonMode)) {
                 CurrentShape.ToggleShapeModes();
             }
 
             if (CurrentMenuIndex != -1) {
-                // This also resets CurrentCatIndex, so the first category button clicked next is
-                // not treated as already selected.
+                // This also resets CurrentCatIndex and CurrentItemIndex, so the first category and
+                // item buttons clicked next are not treated as already selected.
                 ClearPreviousButton(0, CurrentMenuIndex);
             }
             CurrentMenuIndex = CatIndex;
@@ -390,6 +390,7 @@ public class UiManager : MonoBehaviour {
                 }
                 CurrentMenuIndex = -1;
                 CurrentCatIndex = -1;
+                CurrentItemIndex = -1;
                 break;
             case 1:
                 CurrentSemi_MButton.SetButtonAsUnSelected();

@@ -16,12 +16,15 @@ using UnityEngine;
 namespace RSG {
     public interface IPromise<T> {
         IPromise<T> Then(Action<T> onResolved);
+        IPromise<T> Catch(Action<Exception> onRejected);
     }
 
     public class Promise<T> : IPromise<T> {
         private readonly List<Action<T>> handlers = new List<Action<T>>();
+        private readonly List<Action<Exception>> rejectHandlers = new List<Action<Exception>>();
         private bool resolved;
         private T value;
+        private Exception error;
 
         public IPromise<T> Then(Action<T> onResolved) {
             if (resolved) {
@@ -33,10 +36,29 @@ namespace RSG {
             return this;
         }
 
+        public IPromise<T> Catch(Action<Exception> onRejected) {
+            if (error != null) {
+                onRejected(error);
+            }
+            else {
+                rejectHandlers.Add(onRejected);
+            }
+            return this;
+        }
+
         public void Resolve(T result) {
             value = result;
             resolved = true;
             handlers.ForEach(h => h(result));
+        }
+
+        /// <summary>
+        /// Returns whether a Catch handler took the error.
+        /// </summary>
+        public bool Reject(Exception e) {
+            error = e;
+            rejectHandlers.ForEach(h => h(e));
+            return rejectHandlers.Count > 0;
         }
     }
 }
@@ -82,7 +104,8 @@ namespace Proyecto26 {
         }
 
         /// <summary>
-        /// Waits frame by frame; a failed request or a throwing callback is logged, not thrown.
+        /// Waits frame by frame; a failed request or a throwing callback rejects the promise, and is
+        /// logged when no Catch handler takes it.
         /// </summary>
         private static IEnumerator Complete<T>(string url, Task<string> body, Func<string, T> read, Promise<T> promise) {
             while (!body.IsCompleted) {
@@ -92,7 +115,9 @@ namespace Proyecto26 {
                 promise.Resolve(read(body.Result));
             }
             catch (Exception e) {
-                Debug.Log("RestClient " + url + ": " + (e is AggregateException ? e.GetBaseException().Message : e.ToString()));
+                if (!promise.Reject(e is AggregateException ? e.GetBaseException() : e)) {
+                    Debug.Log("RestClient " + url + ": " + (e is AggregateException ? e.GetBaseException().Message : e.ToString()));
+                }
             }
         }
 

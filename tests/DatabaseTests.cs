@@ -91,7 +91,7 @@ public class DatabaseTests : IDisposable {
     public void J8_SendPostsTheContactAndTheReviewThenResets() {
         OpenShape2(true);
         string screen = Session.Run("click Submit", "click Contact", "type Name Ann Smith", "type Phone 0123", "type Email ann@example.org",
-                                    "type Website ann.example.org", "click Send");
+                                    "type Website ann.example.org", "click Send", "wait 0.5");
         Assert.Contains("Success \"Your request was sent\"", screen);
         Session.WaitFor(() => db.Requests().Length > 0);
         string request = Assert.Single(db.Requests());
@@ -99,9 +99,14 @@ public class DatabaseTests : IDisposable {
         Assert.Contains("{\"ItemType\":\"Door\",\"Items\":[{\"ItemType\":\"Door Styles\",\"ItemName\":\"Classic Door\",\"ItemPrice\":110", request);
         Assert.Contains("\"ItemName\":\"Black Granite\",\"ItemPrice\":230", request);
 
-        screen = Session.Run("wait 5.2");
+        screen = Session.Run("wait 5");
         Assert.DoesNotContain("QuoteDialog", screen);
         Assert.Contains("Name [input \"\"]", Session.Run("click Submit", "click Contact"));
+
+        Environment.SetEnvironmentVariable("RESTCLIENT_BASE_URL", "http://127.0.0.1:1");
+        screen = Session.Run("type Name Ann Smith", "type Phone 0123", "type Email ann@example.org", "click Send", "wait 0.5");
+        Assert.Contains("Error \"Connection Error, Can't Send Your Request\"", screen);
+        Assert.DoesNotContain("Success", screen);
     }
 
     /// <summary>

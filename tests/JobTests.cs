@@ -33,6 +33,7 @@ public class JobTests {
         string screen = Session.Run("click Next", "click Select", "click Control Panels");
         Assert.Contains("Shape2(Clone) pos=(0, 4.5, -0.77) rot=(270, 150, 0)", screen);
         Assert.Contains("Main Camera pos=(3, 2, -6)", screen);
+        Assert.Contains("Wall(Clone) material=Granite pos=(0.87, -10.5, -0.27)", screen);
         Assert.Contains(Marked, Session.Block(screen, "Label \"Control Panels\"", 2));
         Assert.Contains("Panel Styles", screen);
         Assert.Contains("Panel Colors", screen);
@@ -116,8 +117,8 @@ public class JobTests {
     }
 
     /// <summary>
-    /// The item already selected is not applied again; a new category starts the item selection
-    /// over, so its item with the old index applies.
+    /// The item already selected is not applied again; a new main menu or category starts the item
+    /// selection over, so its item with the old index applies.
     /// </summary>
     [Fact]
     public void UiManagerSelectionRules() {
@@ -126,8 +127,9 @@ public class JobTests {
         Session.Run("click Sliding");
         Assert.Same(door, GameManager.Instance.CurrentShape.Shape_Container.Shape_Container.Door);
 
-        string screen = Session.Run("click Walls", "click Wall Textures", "click Oak", "click Wall Colors");
+        string screen = Session.Run("click Walls", "click Wall Colors");
         Assert.DoesNotContain(Marked, Session.Block(screen, "Items", 10));
         Assert.Contains("Wall(Clone) material=Steel", Session.Run("click Steel"));
+        Assert.Contains("Wall(Clone) material=Oak", Session.Run("click Wall Textures", "click Oak"));
     }
 }
