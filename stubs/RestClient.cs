@@ -115,8 +115,9 @@ namespace Proyecto26 {
                 promise.Resolve(read(body.Result));
             }
             catch (Exception e) {
-                if (!promise.Reject(e is AggregateException ? e.GetBaseException() : e)) {
-                    Debug.Log("RestClient " + url + ": " + (e is AggregateException ? e.GetBaseException().Message : e.ToString()));
+                Exception error = e is AggregateException ? e.GetBaseException() : e;
+                if (!promise.Reject(error)) {
+                    Debug.Log("RestClient " + url + ": " + (error == e ? e.ToString() : error.Message));
                 }
             }
         }
