@@ -41,7 +41,8 @@ public class Database : IDisposable {
 }
 
 /// <summary>
-/// J2, J3 and J8 against the database replacement, and the branches of the quote request.
+/// Selecting a shape, the database's names and prices and sending a quote, against the database
+/// replacement, and the branches of the quote request.
 /// </summary>
 public class DatabaseTests : IDisposable {
     private readonly Database db = new Database();
@@ -61,7 +62,7 @@ public class DatabaseTests : IDisposable {
     }
 
     [Fact]
-    public void J2_SelectLoadsTheConfiguratorWithThePickedShape() {
+    public void SelectLoadsTheConfiguratorWithThePickedShape() {
         Session.Begin(true);
         string screen = Session.Run("click Next", "click Select");
         Assert.Contains("Shape2(Clone) pos=(0, 4.5, -0.77) rot=(270, 90, 0)", screen);
@@ -72,7 +73,7 @@ public class DatabaseTests : IDisposable {
     }
 
     [Fact]
-    public void J3_MenusAndShapeTexturesCarryTheDatabasesNamesAndPrices() {
+    public void MenusAndShapeTexturesCarryTheDatabasesNamesAndPrices() {
         OpenShape2(true);
         string screen = Session.Run("click Doors", "click Door Styles");
         Assert.Contains("Price \"165 £\"", Session.Block(screen, "Label \"Sliding Door\"", 1));
@@ -88,7 +89,7 @@ public class DatabaseTests : IDisposable {
     }
 
     [Fact]
-    public void J8_SendPostsTheContactAndTheReviewThenResets() {
+    public void SendPostsTheContactAndTheReviewThenResets() {
         OpenShape2(true);
         string screen = Session.Run("click Submit", "click Contact", "type Name Ann Smith", "type Phone 0123", "type Email ann@example.org",
                                     "type Website ann.example.org", "click Send", "wait 0.5");

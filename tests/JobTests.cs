@@ -2,8 +2,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The jobs J1, J4-J7 and J9 with the built-in names and prices (offline), and the selection rules
-/// they rest on.
+/// Browsing, menus, items, review and going home with the built-in names and prices (offline), and
+/// the selection rules they rest on.
 /// </summary>
 public class JobTests {
     private const string Marked = "color=RGBA(1, 0.6, 0, 1) (in)";
@@ -13,7 +13,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J1_NextAndPreviousMoveTheCameraAndSwapThumbnails() {
+    public void NextAndPreviousMoveTheCameraAndSwapThumbnails() {
         string screen = Session.Run("click Next");
         Assert.Contains("Main Camera pos=(25, 0, -12.3)", screen);
         Assert.Contains("Shape1(Clone) pos=(0, 0, 0) rot=(270, 90, 0)", screen);
@@ -29,7 +29,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J4_MainMenuButtonTurnsTheShapeAndOpensItsCategories() {
+    public void MainMenuButtonTurnsTheShapeAndOpensItsCategories() {
         string screen = Session.Run("click Next", "click Select", "click Control Panels");
         Assert.Contains("Shape2(Clone) pos=(0, 4.5, -0.77) rot=(270, 150, 0)", screen);
         Assert.Contains("Main Camera pos=(3, 2, -6)", screen);
@@ -45,7 +45,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J5_CategoryListsItemsWithPricesAndMarksTheCurrentChoice() {
+    public void CategoryListsItemsWithPricesAndMarksTheCurrentChoice() {
         string screen = Session.Run("click Next", "click Select", "click Doors", "click Door Styles");
         Assert.Contains("Title \"Chosse Style\"", screen);
         string classic = Session.Block(screen, "Label \"Classic\"", 3);
@@ -57,7 +57,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J6_ItemsSwapTheDoorAndRecolourAPart() {
+    public void ItemsSwapTheDoorAndRecolourAPart() {
         string screen = Session.Run("click Next", "click Select", "click Doors", "click Door Styles", "click Sliding");
         Assert.Contains("Door2(Clone) material=Steel pos=(0, 5.5, -0.77) rot=(270, 90, 0)", Session.Block(screen, "DoorSlot", 1));
         Assert.DoesNotContain("Door1(Clone)", screen);
@@ -69,7 +69,7 @@ public class JobTests {
     /// Rows carry each part's total, the detail row its items; the overall total is their sum.
     /// </summary>
     [Fact]
-    public void J7_ReviewShowsEachPartWithItsPricesAndTheTotal() {
+    public void ReviewShowsEachPartWithItsPricesAndTheTotal() {
         string screen = Session.Run("click Next", "click Select", "click Doors", "click Door Styles", "click Sliding", "click Submit", "click Door");
         Assert.Contains("Price \"170 £\"", Session.Block(screen, "Label \"Door\"", 1));
         Assert.Contains("Price \"70 £\"", Session.Block(screen, "Label \"ControlPanel\"", 1));
@@ -90,7 +90,7 @@ public class JobTests {
     }
 
     [Fact]
-    public void J9_HomeReturnsToThePreviewAndEscapeQuits() {
+    public void HomeReturnsToThePreviewAndEscapeQuits() {
         Session.Run("click Select");
         GameManager game = GameManager.Instance;
         string screen = Session.Run("click Home");
