@@ -34,42 +34,42 @@ public class TransformHolder : MonoBehaviour {
     /// Replaces the slot's object with a new instance of the prefab. Price and sprite are accepted
     /// but not used here.
     /// </summary>
-    public void SetSelectedObj(GameObject TargetdObjPrefab, float itemPrice, Sprite itemSprite) {
+    public void SetSelectedObj(GameObject TargetObjPrefab, float itemPrice, Sprite itemSprite) {
         if (!selectedObj) { return; }
         // Destroy is deferred to the end of the frame, so the old and new objects both exist
         // briefly.
         Destroy(selectedObj.gameObject);
-        GameObject LeobjTemp = Instantiate(TargetdObjPrefab);
-        LeobjTemp.transform.SetParent(transform);
-        LeobjTemp.transform.localPosition = Vector3.zero;
-        LeobjTemp.transform.localEulerAngles = Vector3.zero;
+        GameObject newObj = Instantiate(TargetObjPrefab);
+        newObj.transform.SetParent(transform);
+        newObj.transform.localPosition = Vector3.zero;
+        newObj.transform.localEulerAngles = Vector3.zero;
         // Doors play their own animation; other parts pop in from 1.2 times their scale over half
         // a second.
-        if (LeobjTemp.GetComponent<DoorAnimation>()) {
-            LeobjTemp.GetComponent<DoorAnimation>().ApplyDoorAnimation();
+        if (newObj.GetComponent<DoorAnimation>()) {
+            newObj.GetComponent<DoorAnimation>().ApplyDoorAnimation();
         }
         else {
-            iTween.ScaleFrom(LeobjTemp, LeobjTemp.transform.localScale * 1.2f, 0.5f);
+            iTween.ScaleFrom(newObj, newObj.transform.localScale * 1.2f, 0.5f);
         }
-        selectedObj = LeobjTemp;
+        selectedObj = newObj;
         // Registers the new object with the parent shape so later lookups find it instead of the
         // destroyed one.
         selectedShape.SaveObjType(objtype, selectedObj);
         selectedObjComponent = selectedObj.gameObject.GetComponent<ComponentHolder>();
     }
 
-    public void SetSelectedObjColor(Material TargetdMaterail, float MatItemPrice, Sprite MatItemSprite) {
+    public void SetSelectedObjColor(Material TargetMaterail, float MatItemPrice, Sprite MatItemSprite) {
         if (!selectedObj) { return; }
         if (selectedObj.GetComponent<ComponentHolder>())
         {
-             selectedObjComponent.ChangeComponentColor(TargetdMaterail);
+             selectedObjComponent.ChangeComponentColor(TargetMaterail);
         }
         else
         {
             Debug.Log("APP" + selectedObj.name);
-            selectedObj.gameObject.GetComponent <MeshRenderer>().material = TargetdMaterail;
+            selectedObj.gameObject.GetComponent <MeshRenderer>().material = TargetMaterail;
         }
-        selectedMat = TargetdMaterail;
+        selectedMat = TargetMaterail;
     }
 
     /// <summary>
