@@ -216,7 +216,7 @@ public class UiManager : MonoBehaviour {
     }
 
     //Filling ItemsButtons
-    public void FillButtonsItems(int ButStlyeIndex, int TempButtIndex) {
+    public void FillButtonsItems(int ButStyleIndex, int TempButtIndex) {
 
         //Check If Pervious Button Is Not Selected
         if (CurrentCatIndex != TempButtIndex) {
@@ -240,7 +240,7 @@ public class UiManager : MonoBehaviour {
 
             // Codes 1 and 3 both list colours: 1 when colour is the only category, 3 when it
             // follows a prefab or texture category.
-            switch (ButStlyeIndex) {
+            switch (ButStyleIndex) {
                 case 0: //Prefab
                 default:
                     SemiMenuTitle.text = "Chosse Style";
